@@ -47,6 +47,7 @@ public class UIController : MonoBehaviour
             MyVideoObject.SetActive(false);
             if(StopSound!=null)
             StopCoroutine(StopSound);
+            videoPlayer?.Stop();
         }
     }
     void UpdateLevelInfo(string status)
@@ -172,7 +173,7 @@ public class UIController : MonoBehaviour
             yield return null;
 
             
-            StartCoroutine(playVideo(false));
+            StopSound = StartCoroutine(playVideo(false));
         }
 
     public void VideoLink()

@@ -125,12 +125,11 @@ public class GameTests
     {
         File.WriteAllText(Application.persistentDataPath + "/videoFile.mp4", "");
         Prefences.IsVideoOff = true;
-        Prefences.MyVideoInfo.title = "Advertised Game";
-        Prefences.MyVideoInfo.package_name = "com.example.advertised";
+        Prefences.MyVideoInfo = ("com.example.advertised", "Advertised Game");
         Assert.EndsWith("game Advertised Game shown: MainDialog HoldImage MyVideoObject", Play("wait 2.5"));
         Assert.NotNull(ui.image.texture);
-        Assert.Equal(3, Log.Split("video ").Length);
-        Assert.DoesNotContain("MyVideoObject", Play("StartMyGame", "VideoLink"));
+        Assert.DoesNotContain("MyVideoObject", Play("StartMyGame", "VideoLink", "hold 2"));
+        Assert.Equal(4, Log.Split("video ").Length);
         Assert.Contains(Store + "advertised", Log);
     }
 }

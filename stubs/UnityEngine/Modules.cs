@@ -58,6 +58,12 @@ namespace UnityEngine.Video
             end = Time.time + 2;
             Debug.Log("video " + url);
         }
+        public void Stop()
+        {
+            if (isPlaying)
+                Debug.Log("video stopped");
+            end = 0;
+        }
     }
 }
 

@@ -171,7 +171,6 @@ public class WaitForSeconds(float seconds) : CustomYieldInstruction
     public override bool keepWaiting => Time.time < end;
 }
 
-// an HTTP GET, through the http_proxy setting
 public class WWW(string url) : CustomYieldInstruction
 {
     Task<byte[]> task = new HttpClient().GetByteArrayAsync(url);
@@ -194,7 +193,6 @@ public class AudioSource : Component
 
 public class Texture;
 
-// the Android device: prints the calls
 public class AndroidJavaObject(string name)
 {
     public override string ToString() => name;

@@ -1,5 +1,5 @@
 # A stand-in for the game's ad server, reached as an HTTP proxy (http_proxy=http://127.0.0.1:PORT):
-# video_ads.php?p=APP answers from campaigns.json, and videos are served from this folder.
+# video_ads.php?p=APP answers from campaigns.json; videos come from this folder.
 import http.server, json, os, sys, urllib.parse
 
 here = os.path.dirname(os.path.abspath(__file__))
