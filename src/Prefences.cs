@@ -1,5 +1,5 @@
 public class Prefences
 {
-    public static bool IsVideoOff;
+    public static bool IsVideoOn;
     public static (string package_name, string title) MyVideoInfo;
 }

@@ -33,7 +33,7 @@ public class ServerController : MonoBehaviour
                 if (myVideo.status == true)
                 {
                     StopCoroutine(stop);
-                  Prefences.IsVideoOff = true;
+                  Prefences.IsVideoOn = true;
                 Debug.Log(myVideo.video_url);
                 WWW www_video = new WWW(myVideo.video_url);
                 yield return www_video;
@@ -47,14 +47,14 @@ public class ServerController : MonoBehaviour
                  }
                  else
                  {
-                     Prefences.IsVideoOff = false;
+                     Prefences.IsVideoOn = false;
                      StartCoroutine(loadMyScene());
                  }
                 
                 }
                 else
                 {
-                  Prefences.IsVideoOff = false;
+                  Prefences.IsVideoOn = false;
                 StartCoroutine(loadMyScene());
                 }
             }
@@ -73,7 +73,7 @@ public class ServerController : MonoBehaviour
             time += Time.deltaTime;
             yield return null;
         }
-        Prefences.IsVideoOff = false;
+        Prefences.IsVideoOn = false;
         StartCoroutine(loadMyScene());
     }
 }

@@ -29,7 +29,7 @@ public class UIController : MonoBehaviour
         GameName.text = Prefences.MyVideoInfo.title;
         PlayerController.UpdateLevelInfo += UpdateLevelInfo;
         PlayerController.UpdateLevelBar += UpdateLevelBar;
-        if (Prefences.IsVideoOff)
+        if (Prefences.IsVideoOn)
         {
             MyVideoObject.SetActive(true);
             StopSound = StartCoroutine(playVideo());

@@ -20,7 +20,7 @@ public class GameTests
         Console.SetOut(log);
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         SceneManager.LoadScene("GamePlay");
-        Engine.quit = Prefences.IsVideoOff = false;
+        Engine.quit = Prefences.IsVideoOn = false;
         Prefences.MyVideoInfo = default;
         PlayerController.UpdateLevelInfo = null;
         PlayerController.UpdateLevelBar = null;
@@ -110,21 +110,21 @@ public class GameTests
         Process server = Process.Start(new ProcessStartInfo("python3", "../../../../stubs/ad-server/server.py 0") { RedirectStandardOutput = true });
         Environment.SetEnvironmentVariable("http_proxy", "http://" + server.StandardOutput.ReadLine().Split(' ')[^1]);
         double campaign = SecondsToGamePlay("com.example.ballstack");
-        bool video = Prefences.IsVideoOff && File.Exists(Application.persistentDataPath + "/videoFile.mp4");
+        bool video = Prefences.IsVideoOn && File.Exists(Application.persistentDataPath + "/videoFile.mp4");
         double none = SecondsToGamePlay("com.example.other");
         server.Kill();
-        Assert.True(video && !Prefences.IsVideoOff && Prefences.MyVideoInfo.title == "Advertised Game");
+        Assert.True(video && !Prefences.IsVideoOn && Prefences.MyVideoInfo.title == "Advertised Game");
         Assert.InRange(Math.Max(campaign, none), 2, 3);
-        Prefences.IsVideoOff = true;
+        Prefences.IsVideoOn = true;
         Assert.InRange(SecondsToGamePlay("com.example.ballstack"), 4.5, 6);
-        Assert.False(Prefences.IsVideoOff);
+        Assert.False(Prefences.IsVideoOn);
     }
 
     [Fact]
     public void GamePlayLoopsVideoAndLinksItsGame()
     {
         File.WriteAllText(Application.persistentDataPath + "/videoFile.mp4", "");
-        Prefences.IsVideoOff = true;
+        Prefences.IsVideoOn = true;
         Prefences.MyVideoInfo = ("com.example.advertised", "Advertised Game");
         Assert.EndsWith("game Advertised Game shown: MainDialog HoldImage MyVideoObject", Play("wait 2.5"));
         Assert.NotNull(ui.image.texture);
